@@ -24,8 +24,9 @@ public class Levels : MScene {
 		Invoke ("screenShoote", 3);
 	}
 	void screenShoote(){
-		Debug.Log (Application.persistentDataPath+"/screen"+Random.Range(0,11111).ToString()+".png");
-		Application.CaptureScreenshot (Application.persistentDataPath+"/screen"+Random.Range(0,11111).ToString()+".png");
+		string path=Application.persistentDataPath+"/screen"+Random.Range(0,11111).ToString()+".png";
+		Debug.Log (path);
+		Application.CaptureScreenshot (path);
 		Invoke ("screenShoote", 3);
 
 	}

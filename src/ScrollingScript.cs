@@ -74,6 +74,7 @@ public class ScrollingScript : MonoBehaviour
 
 
 				}
+				if(column!=null){createColum();}
 		}
 
 			private void createColum(){
