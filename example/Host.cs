@@ -10,7 +10,7 @@ public static class Host {
 		Engine.reset();
 		Engine.onLoad=build;
 		Application.LoadLevel(level);
-		step(1);
+		step(2);
 	}
 	public static void step(int frames){
 		for(int i=0;i<frames&&!Engine.quit;i++){
