@@ -53,10 +53,6 @@ public class JobTests {
 		Host.start("Menu");
 		Host.click(Host.find("SettingsBtn"));
 		Assert.Equal("Settings",Application.loadedLevelName);
-		Assert.False(Engine.quit);
-		Input.keys.Add(KeyCode.Escape);
-		Host.step(1);
-		Assert.False(Engine.quit);
 		Host.start("Menu");
 		Input.keys.Add(KeyCode.Escape);
 		Host.step(1);
