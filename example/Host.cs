@@ -63,16 +63,12 @@ public static class Host {
 		g.AddComponent<AudioSource>();
 		g.AddComponent<MSound>();
 	}
-	static GameObject prefab(GameObject g){
-		Engine.prefab(g);
-		return g;
-	}
 
 	static void menu(){
 		camera("UICamera");
 		button<MButton>("PlayBtn",0,1,1.5f);
 		button<MButton>("SettingsBtn",0,-1,1.5f);
-		GameObject music=prefab(new GameObject("music"));
+		GameObject music=Engine.prefab(new GameObject("music"));
 		music.AddComponent<AudioSource>();
 		music.AddComponent<MMusic>();
 		new GameObject("Menu").AddComponent<Menu>().music=music;
@@ -106,8 +102,8 @@ public static class Host {
 		}
 		ScrollingScript obstacles=new GameObject("Obstacles").AddComponent<ScrollingScript>();
 		obstacles.direction=Vector2.zero;
-		obstacles.column=prefab(sprite("column",0,0,1,4));
-		obstacles.bonus=prefab(sprite("bonus",0,0,1,1));
+		obstacles.column=Engine.prefab(sprite("column",0,0,1,4));
+		obstacles.bonus=Engine.prefab(sprite("bonus",0,0,1,1));
 		GameObject effect=sprite("Effect",0,0,1,1);
 		effect.AddComponent<ParticleSystem>();
 		effect.AddComponent<CFX_MyScript>();

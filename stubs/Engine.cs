@@ -132,9 +132,10 @@ namespace UnityEngine {
 			Input.touches=new Touch[0]; Input.mouse=Input.lastMouse=false; Input.keys.Clear();
 		}
 		// Takes an object and its children out of the scene: a prefab, seen only through its clones.
-		public static void prefab(GameObject g){
+		public static GameObject prefab(GameObject g){
 			scene.Remove(g);
 			foreach(Transform t in g.transform.children) prefab(t.gameObject);
+			return g;
 		}
 		internal static void destroy(GameObject g){
 			g.destroyed=true;
