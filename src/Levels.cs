@@ -111,7 +111,7 @@ public class Levels : MScene {
 				GameObject b=btns[i*cols+j];
 				MButton mb = (MButton)b.GetComponent (typeof(MButton));
 				mb.x = MApplication.instance.worldViewArea.x +w*(j+0.5f);
-				mb.y = MApplication.instance.worldViewArea.yMax-hei-h*(i+0.5f);
+				mb.y = MApplication.instance.worldViewArea.yMax-hei-h*(i+0.5f)+0.1f;
 			}
 		}
 	}

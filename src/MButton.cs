@@ -93,24 +93,21 @@ public class MButton : MUIComponent
                 }
                 else if (touch.phase == TouchPhase.Moved)
                 {
-                    if (hit.collider != null)
+                    GameObject obj;
+                    mapForTouch.TryGetValue(touch.fingerId, out obj);
+                    // A finger that slides onto empty space or another button cancels the one it
+                    // began on. When it began on no button, obj is null and nothing is canceled.
+                    if (hit.collider != null && hit.collider.gameObject == obj)
                     {
-                        GameObject obj;
-                        mapForTouch.TryGetValue(touch.fingerId, out obj);
-                        // When the finger began on no button, obj is null and this comparison
-                        // fails.
-                        if (hit.collider.gameObject == obj)
-                        {
 
-                            OnTouchMoved();
-                        }
-                        else
+                        OnTouchMoved();
+                    }
+                    else
+                    {
+                        mapForTouch.Remove(touch.fingerId);
+                        if (obj != null)
                         {
-                            mapForTouch.Remove(touch.fingerId);
-                            if (obj != null)
-                            {
-                                obj.GetComponent<MButton>().OnTouchCanceled();
-                            }
+                            obj.GetComponent<MButton>().OnTouchCanceled();
                         }
                     }
                 }
@@ -137,10 +134,10 @@ public class MButton : MUIComponent
                 {
                     OnTouchMoved();
                 }
-                else
+                else if (button != null)
                 {
+                    button.GetComponent<MButton>().OnTouchCanceled();
                     button = null;
-                    OnTouchCanceled();
                 }
             }
             if (Input.GetMouseButtonUp(0))

@@ -11,7 +11,7 @@ public class Menu : MScene
 		// Creates the music object only once. Naming it "Music" is what lets this check find it on
 		// the next visit.
 		if(GameObject.Find("Music")==null){
-			GameObject m=(GameObject)Instantiate(music,Vector3.zero,new Quaternion(0,0,0,0));
+			GameObject m=(GameObject)Instantiate(music,Vector3.zero,Quaternion.identity);
 			m.name="Music";
 			GameObject.Find("Music").GetComponent<MMusic>().play();
 			GameObject.Find ("Music").transform.position = new Vector3 (0, 0, 0);

@@ -141,7 +141,12 @@ public class JobTests {
 	[Fact]
 	public void a_touch_ends_on_the_button_it_began_on(){
 		Host.start("Menu");
-		GameObject play=Host.find("PlayBtn");
+		GameObject play=Host.find("PlayBtn"), empty=Host.find("Menu");
+		touch(play,TouchPhase.Began);
+		touch(empty,TouchPhase.Moved);
+		touch(empty,TouchPhase.Ended);
+		Host.step(10);
+		Assert.Equal("Menu",Application.loadedLevelName);
 		touch(play,TouchPhase.Began);
 		Assert.Equal(0.8f,play.transform.localScale.x,3);
 		touch(Host.find("SettingsBtn"),TouchPhase.Ended);
