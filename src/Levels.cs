@@ -21,13 +21,13 @@ public class Levels : MScene {
 		getButton ("BackBtn").onDown = delegate(MButton a) {
 		};
 		showBtns ();
-		Invoke ("screenShoote", 3);
+		Invoke ("screenShot", 3);
 	}
-	void screenShoote(){
+	void screenShot(){
 		string path=Application.persistentDataPath+"/screen"+Random.Range(0,11111).ToString()+".png";
 		Debug.Log (path);
 		Application.CaptureScreenshot (path);
-		Invoke ("screenShoote", 3);
+		Invoke ("screenShot", 3);
 
 	}
 
