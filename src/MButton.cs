@@ -196,10 +196,10 @@ public class MButton : MUIComponent
     public void enableBtnOnSec(int sec)
     {
         enable = false;
-        // The method is looked up by its name string, so renaming enabelTrue stops the re-enable.
-        Invoke("enabelTrue", sec);
+        // The method is looked up by its name string, so renaming enableTrue stops the re-enable.
+        Invoke("enableTrue", sec);
     }
-    void enabelTrue()
+    void enableTrue()
     {
         this.enable = true;
     }
