@@ -53,10 +53,10 @@ public class ScrollingScript : MonoBehaviour
 
 
 						for (int i=0; i<backgroundPart.Count; i++) {
-						MSprite scale=backgroundPart[i].GetComponent<MSprite>();
+						MSprite part=backgroundPart[i].GetComponent<MSprite>();
 						float resultScale=backgroundPart[0].GetComponent<MSprite>().scaleX;//默认MSprite要scalex和Y为一样的。
 						backgroundPart[i].GetComponent<MSprite>().scaleY=resultScale;
-						scale.scaleX=resultScale;
+						part.scaleX=resultScale;
 					}
 					// Each part is placed right after the one before it, using the rendered width.
 					for (int i=0; i<backgroundPart.Count-1; i++) {
@@ -74,25 +74,25 @@ public class ScrollingScript : MonoBehaviour
 
 
 				}
-				if(column!=null){createColum();}
+				if(column!=null){createColumn();}
 		}
 
-			private void createColum(){
+			private void createColumn(){
 		// Spawning stops once the spawn point reaches the level end. At level 0 that is camera x +
 		// 16 >= 48.
 		if(Camera.main.transform.position.x+16>=(MApplication.instance.currentLevel+1)*54-6){return;}
-					GameObject gamobject=Instantiate(column) as GameObject;
-						GameObject bonuss=Instantiate(bonus) as GameObject;
-					Destroy(gamobject,20);
-					Destroy(bonuss,20);
-					gamobject.transform.position=new Vector3(Camera.main.transform.position.x+16,Random.RandomRange(0,MApplication.instance.worldViewArea.height/3),0);
-					bonuss.transform.position=new Vector3(Camera.main.transform.position.x+16+Random.RandomRange(2,5),Random.RandomRange(0,MApplication.instance.worldViewArea.height/3),0);
-		                        int randomtime=10-MApplication.instance.currentLevel;
+					GameObject newColumn=Instantiate(column) as GameObject;
+						GameObject newBonus=Instantiate(bonus) as GameObject;
+					Destroy(newColumn,20);
+					Destroy(newBonus,20);
+					newColumn.transform.position=new Vector3(Camera.main.transform.position.x+16,Random.RandomRange(0,MApplication.instance.worldViewArea.height/3),0);
+					newBonus.transform.position=new Vector3(Camera.main.transform.position.x+16+Random.RandomRange(2,5),Random.RandomRange(0,MApplication.instance.worldViewArea.height/3),0);
+		                        int delay=10-MApplication.instance.currentLevel;
 									// The delay is 10 - level seconds, with a floor of 1. Level 3
 									// waits 7 s, and level 9 or higher waits 1 s.
-									if(randomtime<2){randomtime=1;}
+									if(delay<2){delay=1;}
 
-					Invoke("createColum",randomtime);
+					Invoke("createColumn",delay);
 			}
 
 
@@ -122,10 +122,10 @@ public class ScrollingScript : MonoBehaviour
 								if (!firstChild.GetComponent<Renderer>().IsVisibleFrom (GameObject.Find ("BackCamera").GetComponent<Camera> ())) {
 										Transform lastChild = backgroundPart.LastOrDefault ();
 					
-										Vector3 lastPostion = lastChild.transform.position;
+										Vector3 lastPosition = lastChild.transform.position;
 										Vector3 lastSize = (lastChild.renderer.bounds.max - lastChild.renderer.bounds.min);
 					
-										firstChild.position = new Vector3 (lastPostion.x + lastSize.x, firstChild.position.y, backgroundPart [1].position.z);
+										firstChild.position = new Vector3 (lastPosition.x + lastSize.x, firstChild.position.y, backgroundPart [1].position.z);
 					
 										backgroundPart.Remove (firstChild);
 										backgroundPart.Add (firstChild);
